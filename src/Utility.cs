@@ -226,8 +226,9 @@ namespace ActuarialFunctions {
         internal static double interpolateLx(double[] lx1, double age) {
             int i = (int)Math.Floor(age); //partie entière
             int j = i + 1;
-            // A table too short for this age gives 0 survival; certain annuities rely on this.
-            if (lx1.Length < j + 1)
+            // A table too short for this age gives 0 survival; certain annuities rely on this. Below
+            // CstLenQx interpolation also reads lx1[j + 1].
+            if (lx1.Length < j + (i < Globals.CstLenQx ? 2 : 1))
             {
                 return 0; //Utilisé pour les rentes certaines
             }
