@@ -35,16 +35,16 @@ namespace ActuarialFunctions
 
         public String hash()
         {
-            // The fields are joined with no separator. Sexe and Load are formatted with the
-            // current culture, so the key text depends on regional settings.
-            return Sexe.ToString() +
-            NomQx +
-            AgeMove.ToString() +
-             Load.ToString() +
-            Projection.ToString() +
-            ProjectionScale +
-            ProjectionBaseYear.ToString() +
-            AnEval.ToString() +
+            // The fields are joined with "|" so that no two setups share a key. Sexe and Load are
+            // formatted with the current culture, so the key text depends on regional settings.
+            return Sexe.ToString() + "|" +
+            NomQx + "|" +
+            AgeMove.ToString() + "|" +
+             Load.ToString() + "|" +
+            Projection.ToString() + "|" +
+            ProjectionScale + "|" +
+            ProjectionBaseYear.ToString() + "|" +
+            AnEval.ToString() + "|" +
             AgeEval.ToString();
         }
     }

@@ -46,6 +46,7 @@ public class UtilityTests
         Assert.Equal(Globals.CstQxWS, Utility.FindScaleTab("MP2014", 2014, 2014));
         Assert.Equal(Globals.CstScaleWS + "MP2014'!", Utility.FindScaleTab("MP2014", 2014, 2030));
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        Assert.Equal("1UP94ICA-11.1TrueMP2014201420206", new LXParams(1, "UP94ICA", -1, 1.1, true, "MP2014", 2014, 2020, 6).hash());
+        Assert.Equal("1|UP94ICA|-1|1.1|True|MP2014|2014|2020|6", new LXParams(1, "UP94ICA", -1, 1.1, true, "MP2014", 2014, 2020, 6).hash());
+        Assert.NotEqual(new LXParams(1, "UP94ICA", 1, 10, false, "", 0, 2020, 65).hash(), new LXParams(1, "UP94ICA", 11, 0, false, "", 0, 2020, 65).hash());
     }
 }
