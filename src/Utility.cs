@@ -104,27 +104,27 @@ namespace ActuarialFunctions {
         /// </summary>
         internal static double FindTaux(double Dur, double[] Taux) {
             double RetVal = 0;
-            int Papa = 0;
+            int NbTaux = 0;
             int i = 0;
-            double Taunt2 = 0;
-            double Taunt1 = 0;
+            double DurFin = 0;
+            double DurDebut = 0;
 
-            Papa = Taux.Length;
-            if (Papa > 0)
+            NbTaux = Taux.Length;
+            if (NbTaux > 0)
             {
                 RetVal = Taux[0];
-                for (i = 2; i <= Papa; i+=2)
+                for (i = 2; i <= NbTaux; i+=2)
                 {
-                    Taunt2 = Taunt2 + Taux[i - 1];
-                    if ((Dur <= Taunt2 & Dur > Taunt1))
+                    DurFin = DurFin + Taux[i - 1];
+                    if ((Dur <= DurFin & Dur > DurDebut))
                     {
                         RetVal = Taux[i - 2];
                     }
-                    Taunt1 = Taunt2;
+                    DurDebut = DurFin;
                 }
-                if (Dur > Taunt2)
+                if (Dur > DurFin)
                 {
-                    RetVal = Taux[Papa - 1];
+                    RetVal = Taux[NbTaux - 1];
                 }
             }
             else
