@@ -165,30 +165,29 @@ namespace ActuarialFunctions
             double lx2_tmp = Utility.interpolateLx(lx2, age2_tmp);
 
             double VT = Utility.VT(interet, age1_tmp - age1);
-            double depart_tmp;
+            double depart; //fonction de survie / fonction de survie à l'âge du conjoint (si null -> 100% rente)
             if (lx1_base == 0)
             {
-                depart_tmp = 0;
+                depart = 0;
             }
             else
             {
-                depart_tmp = lx1_tmp / lx1_base;
+                depart = lx1_tmp / lx1_base;
             }
 
 
-            double depart_tmp2;
+            double depart2;
             if (lx2_base == 0)
             {
-                depart_tmp2 = 0;
+                depart2 = 0;
             }
             else
             {
-                depart_tmp2 = lx2_tmp / lx2_base;
+                depart2 = lx2_tmp / lx2_base;
             }
-            double depart = depart_tmp; //fonction de survie / fonction de survie à l'âge du conjoint (si null -> 100% rente)
             // Spouse is alive, the annuitant has died, and the reversion share applies.
-            double reverted = depart_tmp2 * reversion * (1 - depart_tmp); //1 - fonction de survie = proba que le rentier soit décédé
-                                                                          //x reversion -> % de la rente revenant au conjoint
+            double reverted = depart2 * reversion * (1 - depart); //1 - fonction de survie = proba que le rentier soit décédé
+                                                                  //x reversion -> % de la rente revenant au conjoint
             /* Test pour l'indexation, si c'est le premier mensualité on sait que qu'il n'y a pas indexation sur a mensualités
              * donc on initialise chaque premier paiement indexé à 1 et ensuite on calcule plus */
             tmp = 1;
